@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace GameLauncher
 {
@@ -12,6 +13,19 @@ namespace GameLauncher
     {
         public string GamePath { get; set; } = "";
         public bool Use64Bit { get; set; } = true;
+    }
+
+    // Loads and saves the launcher's JSON files.
+    static class JsonFile
+    {
+        // Populate fills the new instance, so ProtectedFilesCache.Files keeps its case-insensitive
+        // comparer.
+        private static readonly JsonSerializerOptions Options = new() { PreferredObjectCreationHandling = JsonObjectCreationHandling.Populate, WriteIndented = true };
+
+        public static T Load<T>(string path) where T : new() =>
+            File.Exists(path) ? JsonSerializer.Deserialize<T>(File.ReadAllText(path), Options) ?? new T() : new T();
+
+        public static void Save<T>(string path, T value) => File.WriteAllText(path, JsonSerializer.Serialize(value, Options));
     }
 
     sealed class ProtectedFilesCache
