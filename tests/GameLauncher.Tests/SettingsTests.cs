@@ -22,7 +22,7 @@ namespace GameLauncher.Tests
         {
             string path = Path.GetTempFileName();
             var cache = new ProtectedFilesCache();
-            cache.Files["Data/A.pak"] = new ProtectedFileStamp { Length = 3, LastWriteUtcTicks = 42 };
+            cache.Files["Data/A.pak"] = new ProtectedFileStamp { LastWriteUtcTicks = 42 };
             JsonFile.Save(path, cache);
             Assert.Equal(42, JsonFile.Load<ProtectedFilesCache>(path).Files["data/a.PAK"].LastWriteUtcTicks);
         }
@@ -30,10 +30,8 @@ namespace GameLauncher.Tests
         [Fact]
         public void ProgressBarClampsToPercent()
         {
-            var bar = new OrangeProgressBar { Value = 150 };
-            Assert.Equal(100, bar.Value);
-            bar.Value = -5;
-            Assert.Equal(0, bar.Value);
+            Assert.Equal(100, new OrangeProgressBar { Value = 150 }.Value);
+            Assert.Equal(0, new OrangeProgressBar { Value = -5 }.Value);
         }
     }
 }
