@@ -59,8 +59,7 @@ namespace GameLauncher
             }
             updater = UpdaterSettings.FromXml(xml);
             game = GameSettings.FromXml(xml);
-            string exeHash = FileUpdater.Sha256Hex(File.ReadAllBytes(typeof(MainForm).Assembly.Location));
-            if (updater.UpdaterHash != "" && !updater.UpdaterHash.Equals(exeHash, StringComparison.OrdinalIgnoreCase))
+            if (updater.UpdaterHash != "" && !updater.UpdaterHash.Equals(FileUpdater.Sha256Hex(File.ReadAllBytes(typeof(MainForm).Assembly.Location)), StringComparison.OrdinalIgnoreCase))
             {
                 MessageBox.Show(this, "A new launcher is available. It opens for download now.", Text);
                 Close();
