@@ -18,7 +18,7 @@ namespace GameLauncher
             XElement root = XDocument.Parse(xml).Root!;
             // Reads the value attribute of a direct child of the root, or returns "" when either
             // is missing.
-            string V(string path) => root.Element(path)?.Attribute("value")?.Value ?? "";
+            string V(string name) => root.Element(name)?.Attribute("value")?.Value ?? "";
             return new UpdaterSettings
             {
                 AutoLogin = bool.TryParse(V("autologin"), out bool auto) && auto,
